@@ -31,34 +31,41 @@ namespace WPS32
             lblRepair.Content = "正在修复..";
             probRepair.Value = 0;
 
-            //repir files directory
-            string converts_path = @"C:\Program Files\Common Files\Microsoft Shared\TextConv";
-            DirectoryInfo converts_dir = new DirectoryInfo(converts_path);
-            if (Directory.Exists(converts_path))
-                converts_dir.Delete(true);
-            probRepair.Value = 50;
-
-            //repair registry
-            RegistryKey HKLM = Registry.LocalMachine;
-            RegistryKey share_tools = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools", true);
-            RegistryKey shared_tools_location = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools Location", true);
-
-            List<RegistryKey> keys = new List<RegistryKey>();
-            keys.Add(share_tools);
-            keys.Add(shared_tools_location);
-            foreach (RegistryKey key in keys)
+            try
             {
-                if (key == null)
-                    continue;
-                if (key.GetValue("Text Converters") != null)
-                    key.DeleteValue("Text Converters");
+                //repir files directory
+                string converts_path = @"C:\Program Files\Common Files\Microsoft Shared\TextConv";
+                DirectoryInfo converts_dir = new DirectoryInfo(converts_path);
+                if (Directory.Exists(converts_path))
+                    converts_dir.Delete(true);
+                probRepair.Value = 50;
+
+                //repair registry
+                RegistryKey HKLM = Registry.LocalMachine;
+                RegistryKey share_tools = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools", true);
+                RegistryKey shared_tools_location = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools Location", true);
+
+                List<RegistryKey> keys = new List<RegistryKey>();
+                keys.Add(share_tools);
+                keys.Add(shared_tools_location);
+                foreach (RegistryKey key in keys)
+                {
+                    if (key == null)
+                        continue;
+                    if (key.GetValue("Text Converters") != null)
+                        key.DeleteValue("Text Converters");
+                }
+                if (share_tools != null)
+                    share_tools.Close();
+                if (shared_tools_location != null)
+                    shared_tools_location.Close();
+                probRepair.Value = 100;
+                lblRepair.Content = "修复完毕..";
             }
-            if (share_tools != null)
-                share_tools.Close();
-            if (shared_tools_location != null)
-                shared_tools_location.Close();
-            probRepair.Value = 100;
-            lblRepair.Content = "修复完毕..";
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException || ex is System.Security.SecurityException)
+            {
+                lblRepair.Content = "修复失败: " + ex.Message;
+            }
         }
     }
 }
