@@ -42,11 +42,11 @@ namespace WPS32
 
                 //repair registry
                 RegistryKey HKLM = Registry.LocalMachine;
-                RegistryKey share_tools = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools", true);
+                RegistryKey shared_tools = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools", true);
                 RegistryKey shared_tools_location = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools Location", true);
 
                 List<RegistryKey> keys = new List<RegistryKey>();
-                keys.Add(share_tools);
+                keys.Add(shared_tools);
                 keys.Add(shared_tools_location);
                 foreach (RegistryKey key in keys)
                 {
@@ -55,8 +55,8 @@ namespace WPS32
                     if (key.GetValue("Text Converters") != null)
                         key.DeleteValue("Text Converters");
                 }
-                if (share_tools != null)
-                    share_tools.Close();
+                if (shared_tools != null)
+                    shared_tools.Close();
                 if (shared_tools_location != null)
                     shared_tools_location.Close();
                 probRepair.Value = 100;
