@@ -33,7 +33,7 @@ namespace WPS32
 
             try
             {
-                //repir files directory
+                //repair files directory
                 string converts_path = @"C:\Program Files\Common Files\Microsoft Shared\TextConv";
                 DirectoryInfo converts_dir = new DirectoryInfo(converts_path);
                 if (Directory.Exists(converts_path))
